@@ -253,5 +253,34 @@ namespace Akali
                 Destroy(passiveBuffEffectInstanceL);
             }
         }
+
+        // The members below are what the networking weaver writes for the [Command] and
+        // [ClientRpc] methods above.
+        public void CallCmdAddEmpowerBuff()
+        {
+            // A command runs at once on the server, a host included, and a client sends it there.
+            if (isServer)
+            {
+                CmdAddEmpowerBuff();
+                return;
+            }
+            SendCommandInternal(nameof(CmdAddEmpowerBuff));
+        }
+
+        public void CallCmdRemoveEmpowerBuff()
+        {
+            if (isServer)
+            {
+                CmdRemoveEmpowerBuff();
+                return;
+            }
+            SendCommandInternal(nameof(CmdRemoveEmpowerBuff));
+        }
+
+        public void CallRpcSpawnIndicatorClient(Vector3 position)
+        {
+            // The server sends the call to every client, its own local client included.
+            SendRPCInternal(nameof(RpcSpawnIndicatorClient), position);
+        }
     }
 }

@@ -1,6 +1,5 @@
 using UnityEngine;
 using EntityStates;
-using R2API.Networking.Interfaces;
 
 namespace Akali
 {

@@ -3,7 +3,6 @@ using UnityEngine.AddressableAssets;
 using RoR2;
 using RoR2.Projectile;
 using EntityStates;
-using R2API.Networking;
 
 namespace Akali
 {

@@ -27,8 +27,10 @@ namespace Akali
             hopVelocity = 18f;
             spread = 12f;
 
+            // The empower is read before base.OnEnter, because Primary's OnEnter spends it.
+            bool empowered = characterBody.HasBuff(Prefabs.passiveEmpower);
             base.OnEnter();
-            if (characterBody.HasBuff(Prefabs.passiveEmpower))
+            if (empowered)
             {
                 damageCoefficient = 2.25f;
             }

@@ -7,14 +7,9 @@ using RoR2;
 using EntityStates;
 using RoR2.Projectile;
 using R2API;
-using RoR2.Networking;
-using RoR2.UI;
 using UnityEngine.AddressableAssets;
 using Object = UnityEngine.Object;
-using RoR2.Audio;
 using LegacyResourcesAPI = RoR2.LegacyResourcesAPI;
-using RoR2.CharacterAI;
-using UnityEngine.Playables;
 using Rewired.ComponentControls.Effects;
 namespace Akali
 {
@@ -104,7 +99,7 @@ namespace Akali
 
 		internal static GameObject NewProjectile(GameObject ghostPrefab, string name)
 		{
-			GameObject gameObject = PrefabAPI.InstantiateClone(Addressables.LoadAssetAsync<GameObject>("RoR2/Base/Bandit2/Bandit2ShivProjectile.prefab").WaitForCompletion(), "KunaiBaseProjectile", true);
+			GameObject gameObject = PrefabAPI.InstantiateClone(Addressables.LoadAssetAsync<GameObject>("RoR2/Base/Bandit2/Bandit2ShivProjectile.prefab").WaitForCompletion(), name, true);
 			// Removes the base prefab's in-flight child. Transform.Find returns null if the child
 			// is missing, and this line then throws.
 			UnityEngine.Object.Destroy(gameObject.transform.Find("InFlight").gameObject);
