@@ -41,7 +41,7 @@ namespace RoR2
                 Debug.Log(name + " is invincible to " + Util.NameOf(damageInfo.attacker));
                 return;
             }
-            health -= damageInfo.damage;
+            health = Mathf.Max(0f, health - damageInfo.damage);
             Debug.Log(Util.NameOf(damageInfo.attacker) + " hits " + name + " for " + Util.Number(damageInfo.damage)
                 + (damageInfo.crit ? " (crit)" : "") + " (health " + Util.Number(health) + "/" + Util.Number(fullHealth) + ")");
             if (health <= 0f)
@@ -63,7 +63,6 @@ namespace RoR2
 
         private void Die()
         {
-            health = 0f;
             Debug.Log(name + " dies");
             CharacterDeathBehavior death = GetComponent<CharacterDeathBehavior>();
             if (death)
