@@ -1,4 +1,4 @@
-// Stand-in for Unity's AssetBundle, reading the placeholder text bundle (format in the stand-in contract).
+// Stand-in for Unity's AssetBundle, reading the placeholder text bundle (its format is told at the top of src/akaliassets).
 using System;
 using System.Collections.Generic;
 using System.IO;
