@@ -3,21 +3,13 @@ using System;
 
 namespace BepInEx
 {
+    // The loader reads these from the plug-in class; the stand-in host adds the plug-in itself.
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = false)]
     public class BepInPlugin : Attribute
     {
         public BepInPlugin(string guid, string name, string version)
         {
-            GUID = guid;
-            Name = name;
-            Version = version;
         }
-
-        public string GUID { get; }
-
-        public string Name { get; }
-
-        public string Version { get; }
     }
 
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
@@ -30,12 +22,6 @@ namespace BepInEx
 
         public BepInDependency(string dependencyGuid, DependencyFlags flags)
         {
-            DependencyGUID = dependencyGuid;
-            Flags = flags;
         }
-
-        public string DependencyGUID { get; }
-
-        public DependencyFlags Flags { get; }
     }
 }

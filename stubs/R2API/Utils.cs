@@ -17,15 +17,10 @@ namespace R2API.Utils
     [AttributeUsage(AttributeTargets.Assembly | AttributeTargets.Class)]
     public class NetworkCompatibilityAttribute : Attribute
     {
+        // Only one game runs here, so there is no other side to compare mods with.
         public NetworkCompatibilityAttribute(CompatibilityLevel compatibilityLevel, VersionStrictness versionStrictness)
         {
-            CompatibilityLevel = compatibilityLevel;
-            VersionStrictness = versionStrictness;
         }
-
-        public CompatibilityLevel CompatibilityLevel { get; }
-
-        public VersionStrictness VersionStrictness { get; }
     }
 
     public static class Reflection
