@@ -88,6 +88,7 @@ namespace Akali.Tests
         [InlineData(false, 800f, true)]
         [InlineData(false, 801f, false)]
         [InlineData(true, 1500f, true)]
+        [InlineData(true, 1501f, false)]
         public void SecondCastExecutesAtOrBelowItsThreshold(bool empowered, float health, bool executed)
         {
             Play("akali 0 0 0 0", "enemy 20 0 0 10000", "aim 20 1 0", "wait 0.1", "down special", "wait 0.02", "up special", "wait 0.4");
@@ -98,7 +99,7 @@ namespace Akali.Tests
             }
 
             Play("down special", "wait 0.02", "up special", "wait 0.4");
-            Assert.Equal(executed ? 0f : health - 108f, Enemy().health);
+            Assert.Equal(executed ? 0f : health - (empowered ? 162f : 108f), Enemy().health);
             Assert.Equal(executed, Named("AkaliBaseExecuteImpactEffect").Length == 1);
         }
 
