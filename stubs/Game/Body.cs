@@ -50,8 +50,7 @@ namespace RoR2
         public Color bodyColor;
         public uint skinIndex;
 
-        // One entry per buff the body holds, in the order first gained; timed stacks keep their own timers.
-        private readonly List<BuffDef> buffOrder = new List<BuffDef>();
+        // The stacks of each buff the body holds; timed stacks keep their own timers.
         private readonly Dictionary<BuffDef, int> buffCounts = new Dictionary<BuffDef, int>();
         private readonly List<TimedBuff> timedBuffList = new List<TimedBuff>();
         private bool sprinting;
@@ -64,9 +63,7 @@ namespace RoR2
 
         public float level { get; private set; } = 1f;
         public float maxHealth { get; private set; }
-        public float regen { get; private set; }
         public float moveSpeed { get; private set; }
-        public float acceleration { get; private set; }
         public float damage { get; private set; }
         public float attackSpeed { get; private set; }
         public float crit { get; private set; }
@@ -75,7 +72,6 @@ namespace RoR2
         public TeamComponent teamComponent => GetComponent<TeamComponent>();
         public HealthComponent healthComponent => GetComponent<HealthComponent>();
         public ModelLocator modelLocator => GetComponent<ModelLocator>();
-        public InputBankTest inputBank => GetComponent<InputBankTest>();
         public CharacterMotor characterMotor => GetComponent<CharacterMotor>();
 
         public Vector3 corePosition => transform.position;
@@ -109,10 +105,6 @@ namespace RoR2
             }
         }
 
-        // Every buff held now, with GetBuffCount for its stacks.
-        public IReadOnlyList<BuffDef> activeBuffsList => buffOrder;
-        public IReadOnlyList<TimedBuff> timedBuffs => timedBuffList;
-
         private void Start()
         {
             RecalculateStats();
@@ -142,13 +134,11 @@ namespace RoR2
             float levelsGained = level - 1f;
             R2API.RecalculateStatsAPI.StatHookEventArgs args = R2API.RecalculateStatsAPI.GetStatHookArgs(this);
             maxHealth = baseMaxHealth + levelMaxHealth * levelsGained;
-            regen = baseRegen + levelRegen * levelsGained;
             moveSpeed = (baseMoveSpeed + levelMoveSpeed * levelsGained) * (1f + args.moveSpeedMultAdd);
             if (sprinting)
             {
                 moveSpeed *= sprintingSpeedMultiplier;
             }
-            acceleration = baseAcceleration;
             damage = baseDamage + levelDamage * levelsGained;
             attackSpeed = baseAttackSpeed + levelAttackSpeed * levelsGained;
             crit = baseCrit + levelCrit * levelsGained;
@@ -177,10 +167,6 @@ namespace RoR2
             {
                 return;
             }
-            if (count == 0)
-            {
-                buffOrder.Add(buffDef);
-            }
             buffCounts[buffDef] = count + 1;
             RecalculateStats();
         }
@@ -195,7 +181,6 @@ namespace RoR2
             if (count == 1)
             {
                 buffCounts.Remove(buffDef);
-                buffOrder.Remove(buffDef);
             }
             else
             {

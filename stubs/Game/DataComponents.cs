@@ -75,15 +75,8 @@ namespace RoR2
     {
         public class Node
         {
-            public readonly string name;
-            public readonly bool isFolder;
-            public readonly Node parent;
-
             public Node(string name, bool isFolder, Node parent)
             {
-                this.name = name;
-                this.isFolder = isFolder;
-                this.parent = parent;
             }
         }
     }

@@ -115,9 +115,6 @@ namespace RoR2
             }
         }
 
-        public int maxStock => skillDef ? skillDef.baseMaxStock : 0;
-        public float cooldownRemaining => baseSkill && baseStock < baseSkill.baseMaxStock ? baseSkill.baseRechargeInterval - rechargeStopwatch : 0f;
-
         private void Awake()
         {
             baseSkill = _skillFamily && _skillFamily.variants.Length > 0 ? _skillFamily.variants[0].skillDef : null;

@@ -28,16 +28,9 @@ namespace RoR2
         {
         }
 
-        public SkinDef[] baseSkins;
-        public Sprite icon;
         public string nameToken;
-        public UnlockableDef unlockableDef;
         public GameObject rootObject;
-        public CharacterModel.RendererInfo[] rendererInfos;
         public GameObjectActivation[] gameObjectActivations;
-        public MeshReplacement[] meshReplacements;
-        public MinionSkinReplacement[] minionSkinReplacements;
-        public ProjectileGhostReplacement[] projectileGhostReplacements;
 
         // The activations name objects of the prefab's model; each is found on this model instance
         // by its path below rootObject.

@@ -35,7 +35,6 @@ namespace EntityStates
     {
         public EntityStateMachine outer;
         public float fixedAge;
-        public float age;
 
         protected GameObject gameObject => outer ? outer.gameObject : null;
         protected Transform transform => outer ? outer.transform : null;
@@ -60,11 +59,6 @@ namespace EntityStates
         public virtual void FixedUpdate()
         {
             fixedAge += Time.fixedDeltaTime;
-        }
-
-        public virtual void Update()
-        {
-            age += Time.deltaTime;
         }
 
         public virtual InterruptPriority GetMinimumInterruptPriority()
@@ -257,14 +251,6 @@ namespace RoR2
             if (state != null)
             {
                 state.FixedUpdate();
-            }
-        }
-
-        private void Update()
-        {
-            if (state != null)
-            {
-                state.Update();
             }
         }
 

@@ -77,14 +77,12 @@ namespace RoR2
 
     public class Indicator
     {
-        public readonly GameObject owner;
         public readonly GameObject visualizerPrefab;
 
         private bool activeValue;
 
         public Indicator(GameObject owner, GameObject visualizerPrefab)
         {
-            this.owner = owner;
             this.visualizerPrefab = visualizerPrefab;
         }
 

@@ -25,16 +25,9 @@ namespace R2API
         {
             SkinDef skinDef = ScriptableObject.CreateInstance<SkinDef>();
             skinDef.name = skin.Name;
-            skinDef.baseSkins = skin.BaseSkins;
-            skinDef.icon = skin.Icon;
             skinDef.nameToken = skin.NameToken;
-            skinDef.unlockableDef = skin.UnlockableDef;
             skinDef.rootObject = skin.RootObject;
-            skinDef.rendererInfos = skin.RendererInfos;
             skinDef.gameObjectActivations = skin.GameObjectActivations;
-            skinDef.meshReplacements = skin.MeshReplacements;
-            skinDef.minionSkinReplacements = skin.MinionSkinReplacements;
-            skinDef.projectileGhostReplacements = skin.ProjectileGhostReplacements;
             return skinDef;
         }
     }

@@ -9,9 +9,6 @@ namespace R2API
     {
         private static readonly Dictionary<string, GameObject> registered = new Dictionary<string, GameObject>();
 
-        // What has been registered for the network, by name; read by the host and the tests.
-        public static IReadOnlyDictionary<string, GameObject> networkedPrefabs => registered;
-
         // The copy is a prefab: kept out of the scene, with no lifecycle, until someone
         // instantiates it.
         public static GameObject InstantiateClone(GameObject original, string name, bool registerNetwork)

@@ -39,11 +39,6 @@ namespace UnityEngine
             return gameObject.GetComponent<T>();
         }
 
-        public Component GetComponent(Type type)
-        {
-            return gameObject.GetComponent(type);
-        }
-
         public T GetComponentInChildren<T>()
         {
             return gameObject.GetComponentInChildren<T>();

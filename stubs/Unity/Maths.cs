@@ -76,9 +76,7 @@ namespace UnityEngine
         public static Vector3 up { get { return new Vector3(0f, 1f, 0f); } }
         public static Vector3 down { get { return new Vector3(0f, -1f, 0f); } }
         public static Vector3 forward { get { return new Vector3(0f, 0f, 1f); } }
-        public static Vector3 back { get { return new Vector3(0f, 0f, -1f); } }
         public static Vector3 right { get { return new Vector3(1f, 0f, 0f); } }
-        public static Vector3 left { get { return new Vector3(-1f, 0f, 0f); } }
 
         public float sqrMagnitude
         {
@@ -97,11 +95,6 @@ namespace UnityEngine
                 float m = magnitude;
                 return m > 1e-5f ? this / m : zero;
             }
-        }
-
-        public void Normalize()
-        {
-            this = normalized;
         }
 
         public static float Dot(Vector3 a, Vector3 b)
@@ -144,7 +137,6 @@ namespace UnityEngine
         public static Vector3 operator -(Vector3 a, Vector3 b) { return new Vector3(a.x - b.x, a.y - b.y, a.z - b.z); }
         public static Vector3 operator -(Vector3 a) { return new Vector3(-a.x, -a.y, -a.z); }
         public static Vector3 operator *(Vector3 a, float d) { return new Vector3(a.x * d, a.y * d, a.z * d); }
-        public static Vector3 operator *(float d, Vector3 a) { return new Vector3(a.x * d, a.y * d, a.z * d); }
         public static Vector3 operator /(Vector3 a, float d) { return new Vector3(a.x / d, a.y / d, a.z / d); }
 
         // Unity compares vectors with a tolerance of 1e-5 on the distance.
@@ -303,12 +295,6 @@ namespace UnityEngine
             return a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w;
         }
 
-        public static float Angle(Quaternion a, Quaternion b)
-        {
-            float d = Math.Min(Math.Abs(Dot(a, b)), 1f);
-            return d > 0.999999f ? 0f : (float)Math.Acos(d) * 2f * Mathf.Rad2Deg;
-        }
-
         public static Quaternion Slerp(Quaternion a, Quaternion b, float t)
         {
             t = Mathf.Clamp01(t);
@@ -332,41 +318,6 @@ namespace UnityEngine
                 wb = (float)(Math.Sin(t * theta) / sin);
             }
             return Normalize(new Quaternion(wa * a.x + wb * b.x, wa * a.y + wb * b.y, wa * a.z + wb * b.z, wa * a.w + wb * b.w));
-        }
-
-        // Angles in degrees (0..360) such that Euler(result) gives this rotation back.
-        public Vector3 eulerAngles
-        {
-            get
-            {
-                Quaternion q = Normalize(this);
-                float m00 = 1f - 2f * (q.y * q.y + q.z * q.z);
-                float m02 = 2f * (q.x * q.z + q.w * q.y);
-                float m10 = 2f * (q.x * q.y + q.w * q.z);
-                float m11 = 1f - 2f * (q.x * q.x + q.z * q.z);
-                float m12 = 2f * (q.y * q.z - q.w * q.x);
-                float m20 = 2f * (q.x * q.z - q.w * q.y);
-                float m22 = 1f - 2f * (q.x * q.x + q.y * q.y);
-                double ex = Math.Asin(Mathf.Clamp(-m12, -1f, 1f));
-                double ey, ez;
-                if (Math.Abs(m12) < 0.999999f)
-                {
-                    ey = Math.Atan2(m02, m22);
-                    ez = Math.Atan2(m10, m11);
-                }
-                else
-                {
-                    ey = Math.Atan2(-m20, m00);
-                    ez = 0;
-                }
-                return new Vector3(Wrap(ex), Wrap(ey), Wrap(ez));
-            }
-        }
-
-        static float Wrap(double radians)
-        {
-            float d = (float)(radians * Mathf.Rad2Deg) % 360f;
-            return d < 0f ? d + 360f : d;
         }
 
         static Quaternion Normalize(Quaternion q)
@@ -399,26 +350,14 @@ namespace UnityEngine
 
     public struct Mathf
     {
-        public const float PI = (float)Math.PI;
         public const float Deg2Rad = (float)(Math.PI / 180.0);
-        public const float Rad2Deg = (float)(180.0 / Math.PI);
 
         public static int CeilToInt(float f) { return (int)Math.Ceiling(f); }
         public static float Lerp(float a, float b, float t) { return a + (b - a) * Clamp01(t); }
         public static float Clamp(float value, float min, float max) { return value < min ? min : value > max ? max : value; }
-        public static int Clamp(int value, int min, int max) { return value < min ? min : value > max ? max : value; }
         public static float Clamp01(float value) { return Clamp(value, 0f, 1f); }
-        public static float Min(float a, float b) { return a < b ? a : b; }
-        public static int Min(int a, int b) { return a < b ? a : b; }
         public static float Max(float a, float b) { return a > b ? a : b; }
         public static int Max(int a, int b) { return a > b ? a : b; }
-        public static float Abs(float f) { return Math.Abs(f); }
-        public static float Sqrt(float f) { return (float)Math.Sqrt(f); }
-
-        public static bool Approximately(float a, float b)
-        {
-            return Math.Abs(b - a) < Math.Max(1e-6f * Math.Max(Math.Abs(a), Math.Abs(b)), float.Epsilon * 8f);
-        }
     }
 
     public struct Color
@@ -489,7 +428,6 @@ namespace UnityEngine
         public Vector3 point { get; internal set; }
         public Vector3 normal { get; internal set; }
         public float distance { get; internal set; }
-        public Collider collider { get; internal set; }
     }
 
     public struct LayerMask

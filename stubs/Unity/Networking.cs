@@ -31,15 +31,6 @@ namespace UnityEngine.Networking
             get { return NetworkServer.active; }
         }
 
-        public bool hasAuthority
-        {
-            get
-            {
-                NetworkIdentity identity = GetComponent<NetworkIdentity>();
-                return identity != null && identity.hasAuthority;
-            }
-        }
-
         // The server is this same process and object, so the command runs here when there is one.
         protected void SendCommandInternal(string cmdName, params object[] args)
         {

@@ -16,7 +16,6 @@ namespace UnityEngine
             {
                 if (!c.isTrigger && Queried(c, layerMask) && c.Cast(ray, out RaycastHit hit) && hit.distance <= maxDistance && (!any || hit.distance < hitInfo.distance))
                 {
-                    hit.collider = c;
                     hitInfo = hit;
                     any = true;
                 }
@@ -143,12 +142,6 @@ namespace UnityEngine
         [SerializeField]
         private Vector3 m_Size = Vector3.one;
 
-        public Vector3 center
-        {
-            get { return m_Center; }
-            set { m_Center = value; }
-        }
-
         public Vector3 size
         {
             get { return m_Size; }
@@ -231,12 +224,6 @@ namespace UnityEngine
         [SerializeField]
         private float m_Radius = 0.5f;
 
-        public Vector3 center
-        {
-            get { return m_Center; }
-            set { m_Center = value; }
-        }
-
         public float radius
         {
             get { return m_Radius; }
@@ -284,24 +271,6 @@ namespace UnityEngine
         private float m_Radius = 0.5f;
         [SerializeField]
         private float m_Height = 2f;
-
-        public Vector3 center
-        {
-            get { return m_Center; }
-            set { m_Center = value; }
-        }
-
-        public float radius
-        {
-            get { return m_Radius; }
-            set { m_Radius = value; }
-        }
-
-        public float height
-        {
-            get { return m_Height; }
-            set { m_Height = value; }
-        }
 
         void WorldSegment(out Vector3 a, out Vector3 b, out float r)
         {

@@ -104,21 +104,9 @@ namespace UnityEngine
         public void SetTexture(string propertyName, Texture value) { textures[propertyName] = value; }
         public void SetFloat(string propertyName, float value) { floats[propertyName] = value; }
 
-        public Color GetColor(string propertyName)
-        {
-            colors.TryGetValue(propertyName, out Color value);
-            return value;
-        }
-
         public Texture GetTexture(string propertyName)
         {
             textures.TryGetValue(propertyName, out Texture value);
-            return value;
-        }
-
-        public float GetFloat(string propertyName)
-        {
-            floats.TryGetValue(propertyName, out float value);
             return value;
         }
 
@@ -204,28 +192,9 @@ namespace UnityEngine
     [Serializable]
     public class AnimationCurve
     {
-        [SerializeField]
-        private float startTime;
-        [SerializeField]
-        private float startValue;
-        [SerializeField]
-        private float endTime;
-        [SerializeField]
-        private float endValue;
-
         public static AnimationCurve Linear(float timeStart, float valueStart, float timeEnd, float valueEnd)
         {
-            return new AnimationCurve { startTime = timeStart, startValue = valueStart, endTime = timeEnd, endValue = valueEnd };
-        }
-
-        // Holds the end values outside the keyed range.
-        public float Evaluate(float time)
-        {
-            if (endTime <= startTime)
-            {
-                return time < endTime ? startValue : endValue;
-            }
-            return Mathf.Lerp(startValue, endValue, (time - startTime) / (endTime - startTime));
+            return new AnimationCurve();
         }
     }
 

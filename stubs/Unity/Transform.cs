@@ -139,11 +139,6 @@ namespace UnityEngine
             get { return rotation * Vector3.forward; }
         }
 
-        public Vector3 right
-        {
-            get { return rotation * Vector3.right; }
-        }
-
         public Vector3 up
         {
             get { return rotation * Vector3.up; }
