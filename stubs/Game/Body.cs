@@ -55,7 +55,7 @@ namespace RoR2
         private readonly List<TimedBuff> timedBuffList = new List<TimedBuff>();
         private bool sprinting;
 
-        public class TimedBuff
+        private class TimedBuff
         {
             public BuffDef buffDef;
             public float timer;
@@ -207,10 +207,7 @@ namespace RoR2
                 }
             }
             timedBuffList.Add(new TimedBuff { buffDef = buffDef, timer = duration });
-            if (buffDef.canStack || !HasBuff(buffDef))
-            {
-                AddBuff(buffDef);
-            }
+            AddBuff(buffDef);
         }
 
         public void ClearTimedBuffs(BuffDef buffDef)
