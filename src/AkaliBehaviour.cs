@@ -26,7 +26,7 @@ namespace Akali
 
         public float radius = 45f;
         [SerializeField]
-        private static GameObject areaIndicator;
+        private GameObject areaIndicator;
 
         [SerializeField]
         public CharacterBody body;
@@ -204,9 +204,11 @@ namespace Akali
                             AkSoundEngine.PostEvent(Sounds.Play_Akali_Skin16_Passive_Proc, base.gameObject);
                             break;
                     }
-                    // Removing the ring makes distance 0 again, so the buff is sent once per ring
-                    // and not on every frame.
+                    // Destroy waits for the end of the frame, so the ring is dropped at once:
+                    // distance is 0 again and the buff is sent once per ring, however many steps
+                    // run in the frame.
                     Destroy(areaIndicator);
+                    areaIndicator = null;
                 }
 
                 SpawnPassiveBuffEffect();

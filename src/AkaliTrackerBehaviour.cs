@@ -40,6 +40,9 @@ namespace Akali
             if (!body)
             {
                 body = base.GetComponent<CharacterBody>();
+                // OnEnable turned the default indicator on; it is turned off before a skin's own
+                // replaces it, so it is not left showing.
+                indicator.active = false;
                 // Skins 9 and 10 keep the default indicator, even though the passive treats them
                 // as skin 15.
                 switch (base.GetComponent<CharacterBody>().skinIndex)

@@ -19,7 +19,7 @@ namespace Akali
             // These fields are set before base.OnEnter, because Primary's OnEnter reads them for
             // the animation, the timing and the hop.
             state = "Secondary";
-            param = layer;
+            param = "M2";
 
             baseDuration = 0.4f;
             baseDelay = 0.1f;

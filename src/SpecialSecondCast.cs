@@ -44,10 +44,6 @@ namespace Akali
             {
                 if (isAuthority)
                 {
-                    if (NetworkServer.active)
-                    {
-                        characterBody.RemoveBuff(RoR2Content.Buffs.HiddenInvincibility);
-                    }
                     outer.SetNextStateToMain();
                 }
             }

@@ -68,9 +68,9 @@ namespace Akali
                 }
             }
 
-            // Releasing the utility key ends the aim early. Otherwise the authority ends it at 1.2
-            // s.
-            if ((fixedAge >= duration && isAuthority) || !inputBank.skill3.down)
+            // The authority ends the aim when the utility key is released, or at 1.2 s; other
+            // copies wait for it.
+            if (isAuthority && (fixedAge >= duration || !inputBank.skill3.down))
             {
                 outer.SetNextState(state);
                 return;

@@ -3,6 +3,7 @@ using R2API;
 using RoR2;
 using RoR2.Projectile;
 using UnityEngine;
+using UnityEngine.Networking;
 using Xunit;
 
 namespace Akali.Tests
@@ -99,6 +100,13 @@ namespace Akali.Tests
             Assert.True(Akali.HasBuff(RoR2Content.Buffs.Cloak) && Akali.HasBuff(RoR2Content.Buffs.CloakSpeed));
             Assert.True(Enemy().body.HasBuff(RoR2Content.Buffs.Slow60));
             Assert.Contains(AkSoundEngine.Posted, sound => sound.eventId == Sounds.Play_Akali_Base_W_Cast);
+
+            // A remote player's copy of the aim waits for its owner to end it.
+            host.Player.GetComponent<NetworkIdentity>().hasAuthority = false;
+            EntityStateMachine poppyBomb = EntityStateMachine.FindByCustomName(host.Player, "PoppyBomb");
+            poppyBomb.SetNextState(new Utility());
+            Play("wait 0.1");
+            Assert.IsType<Utility>(poppyBomb.state);
         }
 
         [Fact]
@@ -144,6 +152,13 @@ namespace Akali.Tests
             Play("down primary", "wait 0.02", "up primary", "wait 0.1");
             Assert.False(Akali.HasBuff(Prefabs.passiveEmpower));
             Assert.Empty(Named("basePassiveBuffEffect"));
+
+            // Two bodies on one peer each keep a ring of their own.
+            host.Clear();
+            Play("akali 0 0 0 0", "enemy 20 0 0 1000", "aim 20 1 0", "wait 0.1", "down primary", "wait 0.02", "up primary", "wait 0.6",
+                "akali 0 200 0 0", "enemy 220 0 0 1000", "aim 220 1 0", "wait 0.1", "down primary", "wait 0.02", "up primary", "wait 0.6");
+            Assert.Equal(2, Live<RadialIndicatorRotationBehaviour>().Length);
+            Assert.DoesNotContain(Live<CharacterBody>(), body => body.HasBuff(Prefabs.passiveEmpower));
         }
 
         [Fact]

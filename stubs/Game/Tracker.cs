@@ -1,5 +1,6 @@
 // Stand-in for the game's HuntressTracker (the nearest enemy in the aim) and its Indicator.
 using System;
+using System.Collections.Generic;
 using UnityEngine;
 
 namespace RoR2
@@ -65,19 +66,19 @@ namespace RoR2
             }
         }
 
-        // The indicator is drawn after the step's FixedUpdates, so an indicator replaced during one never shows.
+        // Indicators are drawn after the step's FixedUpdates: every active one, whoever holds it,
+        // as the game's indicator manager draws them.
         private void Update()
         {
-            if (indicator != null)
-            {
-                indicator.UpdateVisualizer();
-            }
+            Indicator.UpdateVisualizers();
         }
     }
 
     public class Indicator
     {
         public readonly GameObject visualizerPrefab;
+
+        private static readonly List<Indicator> activeIndicators = new List<Indicator>();
 
         private bool activeValue;
 
@@ -95,15 +96,28 @@ namespace RoR2
             set
             {
                 activeValue = value;
-                if (!value)
+                activeIndicators.Remove(this);
+                if (value)
+                {
+                    activeIndicators.Add(this);
+                }
+                else
                 {
                     UpdateVisualizer();
                 }
             }
         }
 
+        internal static void UpdateVisualizers()
+        {
+            foreach (Indicator indicator in activeIndicators.ToArray())
+            {
+                indicator.UpdateVisualizer();
+            }
+        }
+
         // Shown at the target while active and aimed at one, gone otherwise.
-        internal void UpdateVisualizer()
+        private void UpdateVisualizer()
         {
             if (activeValue && targetTransform && visualizerPrefab)
             {
