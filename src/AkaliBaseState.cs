@@ -1,7 +1,5 @@
-using RoR2;
 using UnityEngine;
 using EntityStates;
-using System;
 
 namespace Akali
 {

@@ -6,7 +6,6 @@ using RoR2;
 using RoR2.Skills;
 using System.Collections.Generic;
 using System.Linq;
-using System.Security.Permissions;
 using UnityEngine;
 using UnityEngine.AddressableAssets;
 using UnityEngine.Networking;

@@ -4,8 +4,6 @@ using UnityEngine.AddressableAssets;
 using R2API;
 using RoR2;
 using RoR2.Projectile;
-using EntityStates;
-using System.Runtime.CompilerServices;
 
 namespace Akali
 {

@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.AddressableAssets;
 using RoR2;
 using RoR2.Projectile;
 using EntityStates;

@@ -1,7 +1,5 @@
 using UnityEngine;
-using EntityStates;
 using RoR2;
-using System;
 using UnityEngine.Networking;
 
 namespace Akali

@@ -1,5 +1,4 @@
 using UnityEngine;
-using EntityStates;
 using RoR2;
 using R2API;
 using UnityEngine.Networking;

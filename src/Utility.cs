@@ -2,10 +2,6 @@ using EntityStates;
 using RoR2;
 using UnityEngine;
 using UnityEngine.AddressableAssets;
-using R2API;
-using System;
-using RoR2.Skills;
-using RoR2.Projectile;
 
 namespace Akali
 {

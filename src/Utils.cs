@@ -4,7 +4,6 @@ using System.Linq;
 using UnityEngine;
 using UnityEngine.Networking;
 using RoR2;
-using EntityStates;
 using RoR2.Projectile;
 using R2API;
 using UnityEngine.AddressableAssets;
