@@ -20,7 +20,7 @@ namespace Akali
         {
             get
             {
-                return (uint)(body ? body.skinIndex : 0);
+                return body ? body.skinIndex : 0;
             }
         }
 
@@ -36,7 +36,7 @@ namespace Akali
         {
             get
             {
-                return (bool)areaIndicator ? Vector3.Distance(areaIndicator.transform.position, transform.position) : 0f;
+                return areaIndicator ? Vector3.Distance(areaIndicator.transform.position, transform.position) : 0f;
             }
         }
 

@@ -14,7 +14,7 @@ namespace Akali
         {
             get
             {
-                return trackingTarget ? true : false;
+                return trackingTarget;
             }
         }
 

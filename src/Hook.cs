@@ -23,7 +23,7 @@ namespace Akali
                     akaliBehaviour.SetIndicator(self.body.footPosition);
                 }
             }
-            orig.Invoke(self, damageInfo);
+            orig(self, damageInfo);
         }
 
         private static void RecalculateStatsAPI_GetStatCoefficients(CharacterBody sender, RecalculateStatsAPI.StatHookEventArgs args)

@@ -84,11 +84,6 @@ namespace Akali
         void FireProjectiles()
         {
             PlaySound();
-            EffectData effect = new EffectData
-            {
-                scale = 0.3f,
-                rotation = Quaternion.Euler(90, -15, 0)
-            };
 
             if (isAuthority)
             {
@@ -96,13 +91,11 @@ namespace Akali
                 var spreadRight = Vector3.Cross(Vector3.up, aimRay.direction);
                 var spreadUp = Vector3.Cross(aimRay.direction, spreadRight);
 
-                float angle = spread;
-
                 // The spread is split across count-1 gaps, starting at -spread/2. With spread 4
                 // and 3 kunai, the directions are -2, 0 and +2 degrees around the up axis of the
                 // aim.
-                float angleOffset = angle / (additionalProjectileCount - 1);
-                Vector3 currDir = Quaternion.AngleAxis(-angle * 0.5f, spreadUp) * aimRay.direction;
+                float angleOffset = spread / (additionalProjectileCount - 1);
+                Vector3 currDir = Quaternion.AngleAxis(-spread * 0.5f, spreadUp) * aimRay.direction;
                 Quaternion currDirRotation = Quaternion.AngleAxis(angleOffset, spreadUp);
                 
                 Ray forwardRay = new Ray(aimRay.origin, currDir);

@@ -7,7 +7,6 @@ using RoR2;
 using RoR2.Projectile;
 using R2API;
 using UnityEngine.AddressableAssets;
-using Object = UnityEngine.Object;
 using LegacyResourcesAPI = RoR2.LegacyResourcesAPI;
 using Rewired.ComponentControls.Effects;
 namespace Akali
@@ -29,15 +28,11 @@ namespace Akali
 			// Cloned without network registration (last argument false), because it is spawned as
 			// a registered effect rather than as a networked object.
 			GameObject gameObject = PrefabAPI.InstantiateClone(Addressables.LoadAssetAsync<GameObject>("RoR2/Base/Huntress/HuntressArrowRainIndicator.prefab").WaitForCompletion(), "AkaliSmokeIndicator", false);
-			gameObject.transform.transform.localScale = Vector3.one * 8;
+			gameObject.transform.localScale = Vector3.one * 8;
 			gameObject.AddComponent<SmokeBehaviour>();
 			// FirstOrDefault gives null when no renderer is named "Sphere", and the material
 			// assignment then throws, so the base prefab must keep a child with that name.
-			gameObject.GetComponentsInChildren<MeshRenderer>().FirstOrDefault(delegate(MeshRenderer element)
-			{
-				Object @object = element;
-				return @object.name == "Sphere";
-			}).material = Addressables.LoadAssetAsync<Material>("RoR2/Base/Captain/matCaptainSupplyDropAreaIndicatorOuter.mat").WaitForCompletion();
+			gameObject.GetComponentsInChildren<MeshRenderer>().FirstOrDefault(element => element.name == "Sphere").material = Addressables.LoadAssetAsync<Material>("RoR2/Base/Captain/matCaptainSupplyDropAreaIndicatorOuter.mat").WaitForCompletion();
 			// The asset bundle icon sits at the indicator centre. At 0.3 local scale under the 8x
 			// root it ends up 2.4 in world size.
 			GameObject gameObject2 = UnityEngine.Object.Instantiate<GameObject>(Assets.MainAssetBundle.LoadAsset<GameObject>(target), gameObject.transform);
@@ -57,11 +52,7 @@ namespace Akali
 			material2.SetColor("_TintColor", color);
 			// Same rule as the smoke indicator: the target needs a MeshRenderer named "Sphere" or
 			// this throws.
-			target.GetComponentsInChildren<MeshRenderer>().FirstOrDefault(delegate(MeshRenderer element)
-			{
-				Object @object = element;
-				return @object.name == "Sphere";
-			}).material = material2;
+			target.GetComponentsInChildren<MeshRenderer>().FirstOrDefault(element => element.name == "Sphere").material = material2;
 		}
 
 
@@ -160,7 +151,7 @@ namespace Akali
 			// The model needs at least one child, because GetChild(0) throws otherwise. That child
 			// is enlarged by 1.5 and spun at 720 degrees per second.
 			Transform transform = gameObject.transform.GetChild(0);
-			transform.transform.localScale *= 1.5f;
+			transform.localScale *= 1.5f;
 			RotateAroundAxis component2 = transform.gameObject.AddComponent<RotateAroundAxis>();
 			component2.fastRotationSpeed = 720;
 			component2.rotateAroundAxis = RotateAroundAxis.RotationAxis.Z;
@@ -215,7 +206,7 @@ namespace Akali
 		{
 			// At 128 pixels per unit, a 256x256 texture gives a 2x2 unit sprite with its pivot in
 			// the centre.
-			return Sprite.Create(tex, new Rect(0f, 0f, (float)tex.width, (float)tex.height), new Vector2(0.5f, 0.5f), 128f);
+			return Sprite.Create(tex, new Rect(0f, 0f, tex.width, tex.height), new Vector2(0.5f, 0.5f), 128f);
 		}
 
 		internal static LoadoutAPI.SkinDefInfo CreateNewSkinDefInfo(List<GameObject> childList, GameObject rootObject, string skinName, string objectToEnable, CharacterModel.RendererInfo[] rendererInfos)
@@ -269,8 +260,7 @@ namespace Akali
         {
             if (texture)
             {
-				Sprite sprite = Sprite.Create(texture, new Rect(0.0f, 0.0f, (float)texture.width, (float)texture.height), new Vector2(0.5f, 0.5f));
-				return sprite;
+				return Sprite.Create(texture, new Rect(0.0f, 0.0f, texture.width, texture.height), new Vector2(0.5f, 0.5f));
 			}
             return null;
         }
@@ -279,7 +269,7 @@ namespace Akali
 			// FindObjectsOfTypeAll also returns inactive objects and loaded assets. Objects with
 			// any hide flag are skipped, the first name match wins, and null is returned if none
 			// match.
-			Transform[] array = Resources.FindObjectsOfTypeAll<Transform>() as Transform[];
+			Transform[] array = Resources.FindObjectsOfTypeAll<Transform>();
 			for (int i = 0; i < array.Length; i++)
 			{
 				if (array[i].hideFlags == HideFlags.None)

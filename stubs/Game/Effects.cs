@@ -1,4 +1,4 @@
-// Stand-in for the game's effects: EffectManager, EffectData, EffectComponent and DestroyOnTimer.
+// Stand-in for the game's effects: EffectManager, EffectComponent and DestroyOnTimer.
 using UnityEngine;
 
 namespace RoR2
@@ -6,12 +6,6 @@ namespace RoR2
     public enum EffectIndex
     {
         Invalid = -1
-    }
-
-    public class EffectData
-    {
-        public Quaternion rotation = Quaternion.identity;
-        public float scale = 1f;
     }
 
     public static class EffectManager
