@@ -197,7 +197,7 @@ namespace Akali
 			akEvent.curveInterpolation = AkCurveInterpolation.AkCurveInterpolation_Linear;
 			WwiseEventReference wwiseEventReference = ScriptableObject.CreateInstance<WwiseEventReference>();
 			wwiseEventReference.objectName = "Play_Akali_Intro";
-			wwiseEventReference.id = 1085722857u;
+			wwiseEventReference.id = Sounds.Play_Akali_Intro;
 			akEvent.data.WwiseObjectReference = wwiseEventReference;
 			return gameObject;
 		}
