@@ -209,7 +209,7 @@ namespace Akali.Example
             yield return new KeyValuePair<string, BuffDef>("passive", Prefabs.passive);
             yield return new KeyValuePair<string, BuffDef>("empower", Prefabs.passiveEmpower);
             yield return new KeyValuePair<string, BuffDef>("invis", Prefabs.invis);
-            yield return new KeyValuePair<string, BuffDef>("hit", Prefabs.temp);
+            yield return new KeyValuePair<string, BuffDef>("hit", Prefabs.recentlyHit);
             foreach (BuffDef buff in new[] { RoR2Content.Buffs.Cloak, RoR2Content.Buffs.CloakSpeed, RoR2Content.Buffs.Slow60, RoR2Content.Buffs.HiddenInvincibility })
             {
                 yield return new KeyValuePair<string, BuffDef>(buff.name, buff);

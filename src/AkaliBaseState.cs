@@ -8,7 +8,7 @@ namespace Akali
         public GameObject kunaiPrefab;
         public GameObject shurikenPrefab;
         public AkaliBehaviour akaliBehaviour;
-        public AkaliTrackerBehaviour behaviour;
+        public AkaliTrackerBehaviour tracker;
         public uint primaryCastID;
         public uint secondaryCastID;
         public uint jumpCastID;
@@ -29,7 +29,7 @@ namespace Akali
         public override void OnEnter()
         {
             base.OnEnter();
-            behaviour = GetComponent<AkaliTrackerBehaviour>();
+            tracker = GetComponent<AkaliTrackerBehaviour>();
             akaliBehaviour = GetComponent<AkaliBehaviour>();
             // Skins 9, 10 and 15 share the skin 15 assets. Any skin index without a case gets the
             // base set.

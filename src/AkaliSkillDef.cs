@@ -11,7 +11,7 @@ namespace Akali
     {
         private class InstanceData : BaseSkillInstanceData
         {
-            public AkaliTrackerBehaviour behaviour;
+            public AkaliTrackerBehaviour tracker;
         }
 
         /// <summary>
@@ -22,7 +22,7 @@ namespace Akali
         {
             return new InstanceData
             {
-                behaviour = skillSlot.GetComponent<AkaliTrackerBehaviour>(),
+                tracker = skillSlot.GetComponent<AkaliTrackerBehaviour>(),
             };
         }
 
@@ -34,9 +34,9 @@ namespace Akali
         internal static bool IsExecutable([NotNull] GenericSkill skillSlot)
         {
             var instanceData = (InstanceData)skillSlot.skillInstanceData;
-            var behaviour = instanceData.behaviour;
+            var tracker = instanceData.tracker;
 
-            return behaviour.target && !skillSlot.HasSkillOverrideOfPriority(GenericSkill.SkillOverridePriority.Contextual);
+            return tracker.target && !skillSlot.HasSkillOverrideOfPriority(GenericSkill.SkillOverridePriority.Contextual);
         }
 
         public override bool CanExecute([NotNull] GenericSkill skillSlot)

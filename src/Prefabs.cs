@@ -115,7 +115,7 @@ namespace Akali
         internal static BuffDef invis;
         internal static BuffDef passive;
         internal static BuffDef passiveEmpower;
-        internal static BuffDef temp;
+        internal static BuffDef recentlyHit;
 
         /// <summary>
         /// Builds every buff, damage type, indicator, projectile and effect this class exposes. The
@@ -127,9 +127,9 @@ namespace Akali
         {
             // This is a hidden buff with no icon, colour or stacking set, so it never appears on
             // the buff bar.
-            temp = ScriptableObject.CreateInstance<BuffDef>();
-            temp.isHidden = true;
-            ContentAddition.AddBuffDef(temp);
+            recentlyHit = ScriptableObject.CreateInstance<BuffDef>();
+            recentlyHit.isHidden = true;
+            ContentAddition.AddBuffDef(recentlyHit);
 
             invis = ScriptableObject.CreateInstance<BuffDef>();
             invis.buffColor = Color.white;

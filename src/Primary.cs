@@ -21,7 +21,7 @@ namespace Akali
         public bool hasFired;
         public float hopVelocity = 2.5f;
         public float spread = 4f;
-        public int additionalProjectileCount;
+        public int projectileCount;
 
         /// <summary>
         /// If the empower buff is present, the damage coefficient becomes 1.5, and RemoveBuff then
@@ -38,7 +38,7 @@ namespace Akali
 
             // The fan widens with attack speed. At speed 1.0 it fires 3 kunai, at 1.2 it fires
             // ceil(3.6) = 4.
-            additionalProjectileCount = Mathf.CeilToInt(3f * attackSpeedStat);
+            projectileCount = Mathf.CeilToInt(3f * attackSpeedStat);
 
             StartAimMode(2f, false);
             // Both timings shrink with attack speed. At speed 2.0 the state lasts 0.275 s and
@@ -94,12 +94,12 @@ namespace Akali
                 // The spread is split across count-1 gaps, starting at -spread/2. With spread 4
                 // and 3 kunai, the directions are -2, 0 and +2 degrees around the up axis of the
                 // aim.
-                float angleOffset = spread / (additionalProjectileCount - 1);
+                float angleOffset = spread / (projectileCount - 1);
                 Vector3 currDir = Quaternion.AngleAxis(-spread * 0.5f, spreadUp) * aimRay.direction;
                 Quaternion currDirRotation = Quaternion.AngleAxis(angleOffset, spreadUp);
                 
                 Ray forwardRay = new Ray(aimRay.origin, currDir);
-                for (int i = 0; i < additionalProjectileCount; i++)
+                for (int i = 0; i < projectileCount; i++)
                 {
                     NewProjectile(forwardRay.direction, aimRay);
                     forwardRay.direction = currDirRotation * forwardRay.direction;

@@ -44,7 +44,7 @@ namespace Akali
             delay = baseDelay;
 
             // There are always 5 shuriken over 12 degrees, which gives a 3 degree step.
-            additionalProjectileCount = 5;
+            projectileCount = 5;
 
             // The direction is captured once at entry, so turning during the leap does not steer
             // it.

@@ -30,9 +30,9 @@ namespace Akali
             }
             akaliBehaviour.RemoveBuff();
             // With no target, dashVector stays zero, and the dash plays in place.
-            if (behaviour && behaviour.target)
+            if (tracker && tracker.target)
             {
-                target = behaviour.GetTrackingTarget();
+                target = tracker.GetTrackingTarget();
                 dashVector = (target.transform.position - transform.position).normalized;
             }
             AkSoundEngine.PostEvent(specialCastID, gameObject);

@@ -57,11 +57,11 @@ namespace Akali
                 {
                     if (NetworkServer.active)
                     {
-                        // The 0.2 s temp buff marks an enemy as hit, so overlapping it on later
-                        // ticks does not damage it again until the buff expires.
-                        if (!hurtBox.healthComponent.body.HasBuff(Prefabs.temp))
+                        // The 0.2 s recentlyHit buff marks an enemy as hit, so overlapping it on
+                        // later ticks does not damage it again until the buff expires.
+                        if (!hurtBox.healthComponent.body.HasBuff(Prefabs.recentlyHit))
                         {
-                            hurtBox.healthComponent.body.AddTimedBuff(Prefabs.temp, 0.2f);
+                            hurtBox.healthComponent.body.AddTimedBuff(Prefabs.recentlyHit, 0.2f);
                             Vector3 position = hurtBox.healthComponent.body.corePosition;
                             // The fraction uses current over full health. Below the threshold the
                             // enemy is killed outright instead of damaged.
