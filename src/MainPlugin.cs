@@ -520,10 +520,10 @@ namespace Akali
 
             // The AI master is a clone of the stock monster master with its body swapped for this
             // character's, so it keeps the stock AI's behaviour.
-            GameObject gameObject = PrefabAPI.InstantiateClone(LegacyResourcesAPI.Load<GameObject>("Prefabs/CharacterMasters/CommandoMonsterMaster"), "AkaliMaster", true);
-            ContentAddition.AddMaster(gameObject);
-            CharacterMaster component = gameObject.GetComponent<CharacterMaster>();
-            component.bodyPrefab = characterPrefab;
+            GameObject masterPrefab = PrefabAPI.InstantiateClone(LegacyResourcesAPI.Load<GameObject>("Prefabs/CharacterMasters/CommandoMonsterMaster"), "AkaliMaster", true);
+            ContentAddition.AddMaster(masterPrefab);
+            CharacterMaster master = masterPrefab.GetComponent<CharacterMaster>();
+            master.bodyPrefab = characterPrefab;
         }
 
         // register states 

@@ -23,7 +23,7 @@ namespace Akali
 			gameObject.transform.localScale = Vector3.one * 0.2f;
 		}
 
-		internal static GameObject NewSmokeIndicator(string target)
+		internal static GameObject NewSmokeIndicator(string iconName)
 		{
 			// Cloned without network registration (last argument false), because it is spawned as
 			// a registered effect rather than as a networked object.
@@ -35,9 +35,9 @@ namespace Akali
 			gameObject.GetComponentsInChildren<MeshRenderer>().FirstOrDefault(element => element.name == "Sphere").material = Addressables.LoadAssetAsync<Material>("RoR2/Base/Captain/matCaptainSupplyDropAreaIndicatorOuter.mat").WaitForCompletion();
 			// The asset bundle icon sits at the indicator centre. At 0.3 local scale under the 8x
 			// root it ends up 2.4 in world size.
-			GameObject gameObject2 = UnityEngine.Object.Instantiate<GameObject>(Assets.MainAssetBundle.LoadAsset<GameObject>(target), gameObject.transform);
-			gameObject2.transform.localPosition = Vector3.zero;
-			gameObject2.transform.localScale = Vector3.one * 0.3f;
+			GameObject icon = UnityEngine.Object.Instantiate<GameObject>(Assets.MainAssetBundle.LoadAsset<GameObject>(iconName), gameObject.transform);
+			icon.transform.localPosition = Vector3.zero;
+			icon.transform.localScale = Vector3.one * 0.3f;
 			// Lives 3 seconds unless the prefab already has a DestroyOnTimer, and it follows the
 			// referenced transform.
 			Utils.RegisterEffect(gameObject, 3f, "", true, true);
@@ -48,11 +48,11 @@ namespace Akali
 		{
 			Material material = Addressables.LoadAssetAsync<Material>("RoR2/Base/Captain/matCaptainAirstrikeAltAreaIndicatorInner.mat").WaitForCompletion();
 			// Tints a copy, so the shared game material used by other indicators keeps its colour.
-			Material material2 = UnityEngine.Object.Instantiate<Material>(material);
-			material2.SetColor("_TintColor", color);
+			Material tintedMaterial = UnityEngine.Object.Instantiate<Material>(material);
+			tintedMaterial.SetColor("_TintColor", color);
 			// Same rule as the smoke indicator: the target needs a MeshRenderer named "Sphere" or
 			// this throws.
-			target.GetComponentsInChildren<MeshRenderer>().FirstOrDefault(element => element.name == "Sphere").material = material2;
+			target.GetComponentsInChildren<MeshRenderer>().FirstOrDefault(element => element.name == "Sphere").material = tintedMaterial;
 		}
 
 
@@ -61,8 +61,8 @@ namespace Akali
 			// Cloned with network registration (last argument true), since projectiles are spawned
 			// on the server and mirrored to clients.
 			GameObject gameObject = PrefabAPI.InstantiateClone(Addressables.LoadAssetAsync<GameObject>("RoR2/Base/Bandit2/Bandit2ShivProjectile.prefab").WaitForCompletion(), name, true);
-			Transform[] gameObject2 = gameObject.GetComponentsInChildren<Transform>();
-            foreach (Transform t in gameObject2)
+			Transform[] transforms = gameObject.GetComponentsInChildren<Transform>();
+            foreach (Transform t in transforms)
             {
 				// Every transform named "SwingTrail" gets the distortion material. Its Renderer
 				// must exist or GetComponent returns null and the assignment throws.
@@ -123,11 +123,11 @@ namespace Akali
 				// used without a null check.
 				if (name == "Core Pip")
 				{
-					RotateAroundAxis component = spriteRenderer.gameObject.AddComponent<RotateAroundAxis>();
+					RotateAroundAxis spinner = spriteRenderer.gameObject.AddComponent<RotateAroundAxis>();
 					// Spins the custom icon at 180 degrees per second around its facing axis.
-					component.fastRotationSpeed = 180;
-					component.rotateAroundAxis = RotateAroundAxis.RotationAxis.Z;
-					component.speed = RotateAroundAxis.Speed.Fast;
+					spinner.fastRotationSpeed = 180;
+					spinner.rotateAroundAxis = RotateAroundAxis.RotationAxis.Z;
+					spinner.speed = RotateAroundAxis.Speed.Fast;
 					spriteRenderer.material = Assets.MainAssetBundle.LoadAsset<Material>("trackerMat");
 					spriteRenderer.sprite = Assets.MainAssetBundle.LoadAsset<Sprite>(iconName);
 					spriteRenderer.color = Color.white;
@@ -142,20 +142,20 @@ namespace Akali
 			GameObject original = Assets.MainAssetBundle.LoadAsset<GameObject>(modelName);
 			GameObject gameObject = PrefabAPI.InstantiateClone(original, modelName + "ShurikenGhost", false);
 			gameObject.AddComponent<ProjectileGhostController>();
-			ObjectScaleCurve component = gameObject.AddComponent<ObjectScaleCurve>();
-			component.useOverallCurveOnly = true;
+			ObjectScaleCurve scaleCurve = gameObject.AddComponent<ObjectScaleCurve>();
+			scaleCurve.useOverallCurveOnly = true;
 			// The ghost grows linearly from 0.5x to 1.4x of its size over the first 0.1 seconds,
 			// then holds at 1.4x.
-			component.overallCurve = AnimationCurve.Linear(0f, 0.5f, 1f, 1.4f);
-			component.timeMax = 0.1f;
+			scaleCurve.overallCurve = AnimationCurve.Linear(0f, 0.5f, 1f, 1.4f);
+			scaleCurve.timeMax = 0.1f;
 			// The model needs at least one child, because GetChild(0) throws otherwise. That child
 			// is enlarged by 1.5 and spun at 720 degrees per second.
 			Transform transform = gameObject.transform.GetChild(0);
 			transform.localScale *= 1.5f;
-			RotateAroundAxis component2 = transform.gameObject.AddComponent<RotateAroundAxis>();
-			component2.fastRotationSpeed = 720;
-			component2.rotateAroundAxis = RotateAroundAxis.RotationAxis.Z;
-			component2.speed = RotateAroundAxis.Speed.Fast;
+			RotateAroundAxis spinner = transform.gameObject.AddComponent<RotateAroundAxis>();
+			spinner.fastRotationSpeed = 720;
+			spinner.rotateAroundAxis = RotateAroundAxis.RotationAxis.Z;
+			spinner.speed = RotateAroundAxis.Speed.Fast;
 			return gameObject;
 		}
 
@@ -164,10 +164,10 @@ namespace Akali
 			GameObject original = Assets.MainAssetBundle.LoadAsset<GameObject>(modelName);
 			GameObject gameObject = PrefabAPI.InstantiateClone(original, modelName + "KunaiGhost", false);
 			gameObject.AddComponent<ProjectileGhostController>();
-			ObjectScaleCurve component = gameObject.AddComponent<ObjectScaleCurve>();
-			component.useOverallCurveOnly = true;
-			component.overallCurve = AnimationCurve.Linear(0f, 0.5f, 1f, 1.4f);
-			component.timeMax = 0.1f;
+			ObjectScaleCurve scaleCurve = gameObject.AddComponent<ObjectScaleCurve>();
+			scaleCurve.useOverallCurveOnly = true;
+			scaleCurve.overallCurve = AnimationCurve.Linear(0f, 0.5f, 1f, 1.4f);
+			scaleCurve.timeMax = 0.1f;
 			return gameObject;
 		}
 
@@ -177,14 +177,14 @@ namespace Akali
 			// The display copy is only shown in menus, so the in-game CharacterModel logic is
 			// switched off.
 			gameObject.GetComponentInChildren<CharacterModel>().enabled = false;
-			Renderer[] components = gameObject.GetComponentsInChildren<Renderer>();
-			for (int i = 0; i < components.Length; i++)
+			Renderer[] renderers = gameObject.GetComponentsInChildren<Renderer>();
+			for (int i = 0; i < renderers.Length; i++)
 			{
 				// Renderer.material makes a per-renderer material instance, so changing the shader
 				// leaves the source asset untouched. Clearing the keywords resets any keyword
 				// variants the old shader had set.
-				components[i].material.shader = Addressables.LoadAssetAsync<Shader>("RoR2/Base/Shaders/HGStandard.shader").WaitForCompletion();
-				components[i].material.shaderKeywords = null;
+				renderers[i].material.shader = Addressables.LoadAssetAsync<Shader>("RoR2/Base/Shaders/HGStandard.shader").WaitForCompletion();
+				renderers[i].material.shaderKeywords = null;
 			}
 			AkGameObj akGameObj = gameObject.AddComponent<AkGameObj>();
 			akGameObj.m_listeners.useDefaultListeners = true;
